@@ -1,0 +1,68 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace fooManagedWrapper
+{
+	public class CContextMenuItemEnumeratorBase : NativeContextMenuItemEnumerator
+	{
+		private unsafe void Free()
+		{
+			NativeContextMenuItem* foo1 = current;
+			if (foo1 != null)
+			{
+				SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				current = null;
+			}
+		}
+
+		private void Free2()
+		{
+			((IDisposable)this).Dispose();
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override unsafe bool MoveNext()
+		{
+			if (current == null)
+			{
+				NativeContextMenuItem* mem = (NativeContextMenuItem*) SafeUnsafeNativeMethods.new_opr(4u);
+				current = mem == null ? null : SafeUnsafeNativeMethods.construct(mem);
+			}
+			return SafeUnsafeNativeMethods.context_menu_item_enumerator_has_next(enumerator, current);
+		}
+		
+		public override unsafe CContextMenuItem Current
+		{
+			get
+			{
+				NativeContextMenuItem* foo1 = current;
+				if (foo1 == null)
+					throw new InvalidOperationException("First call MoveNext before accessing the current element.");
+
+				CContextMenuItem command = new CContextMenuItem(foo1);
+				return command;
+			}
+		}
+
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing) {
+				try {
+					Free();
+					return;
+				} finally {
+					base.Dispose(true);
+				}
+			}
+			try {
+				Free2();
+			} finally {
+				base.Dispose(false);
+			}
+		}
+	}
+
+	public class CContextMenuItemEnumerator : CContextMenuItemEnumeratorBase
+	{
+	}
+}

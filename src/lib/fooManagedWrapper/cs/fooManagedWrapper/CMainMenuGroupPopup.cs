@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace fooManagedWrapper
@@ -6,6 +7,16 @@ namespace fooManagedWrapper
 	{
 		unsafe mainmenu_group_popup_factory* wrapper;
 		unsafe NativeMainMenuGroupPopup* castPtr;
+
+		// Registers a main-menu group with the host, until Dispose; the factory is a slot on that group.
+		public unsafe CMainMenuGroupPopup(Guid guid, Guid parent, uint priority, string name)
+		{
+			sbyte* namePtr = CManagedWrapper.ToCString(name);
+			wrapper = SafeUnsafeNativeMethods.new_mainmenu_group_popup_factory(guid, parent, priority, namePtr);
+			CManagedWrapper.FreeCString(namePtr);
+			ptr = SafeUnsafeNativeMethods.mycopy((NativeMainMenuGroup*)SafeUnsafeNativeMethods.new_opr(4u), (NativeMainMenuGroup*)wrapper);
+			castPtr = SafeUnsafeNativeMethods.mycopy((NativeMainMenuGroupPopup*)SafeUnsafeNativeMethods.new_opr(4u), (NativeMainMenuGroupPopup*)wrapper);
+		}
 
 		private unsafe void Free()
 		{

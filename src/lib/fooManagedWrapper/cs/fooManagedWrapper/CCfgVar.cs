@@ -1,0 +1,6 @@
+namespace fooManagedWrapper
+{
+	public abstract class CCfgVar : IFoobarService
+	{
+	}
+}

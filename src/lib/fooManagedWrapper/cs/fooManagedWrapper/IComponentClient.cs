@@ -1,0 +1,6 @@
+namespace fooManagedWrapper
+{
+	public interface IComponentClient
+	{
+	}
+}

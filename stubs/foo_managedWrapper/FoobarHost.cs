@@ -26,6 +26,10 @@ internal static unsafe class FoobarHost
 		return handle;
 	}
 
+	// The references that all slots hold between them.
+	[DllImport(Dll, CallingConvention = CallingConvention.Cdecl)]
+	public static extern int host_references();
+
 	// Drops the host's own reference to a track handle.
 	[DllImport(Dll, CallingConvention = CallingConvention.Cdecl)]
 	public static extern void delete_obj(NativeMetaDbHandle* handle, uint flags);

@@ -27,17 +27,29 @@ struct record
 };
 
 static struct record* registry;
+static int references; /* held by all slots together */
 
 static struct record* acquire(struct record* r)
 {
 	if (r)
+	{
 		__atomic_add_fetch(&r->refs, 1, __ATOMIC_SEQ_CST);
+		__atomic_add_fetch(&references, 1, __ATOMIC_SEQ_CST);
+	}
 	return r;
+}
+
+int host_references(void) /* host side */
+{
+	return references;
 }
 
 static void release(struct record* r)
 {
-	if (r && __atomic_sub_fetch(&r->refs, 1, __ATOMIC_SEQ_CST) == 0)
+	if (!r)
+		return;
+	__atomic_sub_fetch(&references, 1, __ATOMIC_SEQ_CST);
+	if (__atomic_sub_fetch(&r->refs, 1, __ATOMIC_SEQ_CST) == 0)
 	{
 		free(r->text);
 		free(r);
@@ -47,10 +59,9 @@ static void release(struct record* r)
 static struct record* new_record(int kind, const char* text)
 {
 	struct record* r = calloc(1, sizeof *r);
-	r->refs = 1;
 	r->kind = kind;
 	r->text = strdup(text);
-	return r;
+	return acquire(r);
 }
 
 /* The registry takes over the caller's reference. */

@@ -120,6 +120,7 @@ namespace fooManagedWrapper.Tests
 			Assert.Equal((0, 1), (play.Runs, stop.Runs));
 
 			commands.Dispose();
+			commands.Dispose();
 			Assert.Equal(before + 1, Count(new CMainMenuCommandsEnumerator()));
 			filled.Dispose();
 			Assert.Equal(before, Count(new CMainMenuCommandsEnumerator()));
@@ -147,6 +148,19 @@ namespace fooManagedWrapper.Tests
 			Assert.Equal(3, Count(new CContextMenuItemEnumerator()));
 			using (CContextMenuItemEnumerator items = new CContextMenuItemEnumerator())
 				Assert.Throws<InvalidOperationException>(() => items.Current);
+
+			// Items that are never disposed give back their reference when they are finalized.
+			int references = ReferencesAfterCollection();
+			Action takeItems = () => new CContextMenuItemEnumerator().ToList();
+			takeItems();
+			Assert.Equal(references, ReferencesAfterCollection());
+		}
+
+		static int ReferencesAfterCollection()
+		{
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			return FoobarHost.host_references();
 		}
 	}
 }

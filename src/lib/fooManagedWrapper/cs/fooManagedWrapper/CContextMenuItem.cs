@@ -42,6 +42,10 @@ namespace fooManagedWrapper
 					ptr = null;
 				}
 			}
+			else
+			{
+				Free();
+			}
 		}
 
 		public void Dispose()

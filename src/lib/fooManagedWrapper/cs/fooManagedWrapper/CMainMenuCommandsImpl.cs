@@ -95,6 +95,7 @@ namespace fooManagedWrapper
 				if (wrapperLocal != null) {
 					SafeUnsafeNativeMethods.mydelete_mainmenu_commands_factory_impl((NativeMainMenuCommandsFactory*)wrapperLocal);
 					 SafeUnsafeNativeMethods.delete_opr(wrapperLocal);
+					wrapper = null;
 				}
 			} else {
 				Free2();

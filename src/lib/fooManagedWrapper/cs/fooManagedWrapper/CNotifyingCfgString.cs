@@ -22,7 +22,7 @@ namespace fooManagedWrapper
 		unsafe public String GetVal()
 		{
 			sbyte* fooStr = Asyncfunc_cfg_string_get_val((cfg_string*)wrapper);
-			return new String(fooStr);
+			return Marshal.PtrToStringUTF8((IntPtr)fooStr);
 		}
 
 		public delegate void BeforeWritingDelegate(CNotifyingCfgString sender);

@@ -21,10 +21,9 @@ namespace fooManagedWrapper
 
 		private unsafe void Free()
 		{
-			NativeContextMenuItem* foo1 = ptr;
-			if (foo1 != null)
+			if (ptr != null)
 			{
-				SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
 				ptr = null;
 			}
 		}
@@ -35,10 +34,9 @@ namespace fooManagedWrapper
 		{
 			if (disposing)
 			{
-				NativeContextMenuItem* foo1 = ptr;
-				if (foo1 != null)
+				if (ptr != null)
 				{
-					SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+					SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
 					ptr = null;
 				}
 			}

@@ -16,10 +16,9 @@ namespace fooManagedWrapper
 
 		private unsafe void Free()
 		{
-			NativeMainMenuCommands* foo1 = ptr;
-			if (foo1 != null)
+			if (ptr != null)
 			{
-				SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
 				ptr = null;
 			}
 		}
@@ -34,9 +33,8 @@ namespace fooManagedWrapper
 
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
 			if (disposing) {
-				NativeMainMenuCommands* foo1 = ptr;
-				if (foo1 != null) {
-					SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				if (ptr != null) {
+					SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
 					ptr = null;
 				}
 			} else {

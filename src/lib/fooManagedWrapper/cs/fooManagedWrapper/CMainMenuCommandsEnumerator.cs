@@ -7,10 +7,9 @@ namespace fooManagedWrapper
 	{
 		private unsafe void Free()
 		{
-			NativeMainMenuCommands* foo1 = current;
-			if (foo1 != null)
+			if (current != null)
 			{
-				SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				SafeUnsafeNativeMethods.delete_obj(current, 1u);
 				current = null;
 			}
 		}
@@ -35,12 +34,10 @@ namespace fooManagedWrapper
 		{
 			get
 			{
-				NativeMainMenuCommands* foo1 = current;
-				if (foo1 == null)
+				if (current == null)
 					throw new InvalidOperationException("First call MoveNext before accessing the current element.");
 
-				CMainMenuCommands command = new CMainMenuCommands(foo1);
-				return command;
+				return new CMainMenuCommands(current);
 			}
 		}
 

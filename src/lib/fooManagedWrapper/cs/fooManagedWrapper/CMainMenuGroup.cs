@@ -21,10 +21,9 @@ namespace fooManagedWrapper
 
 		private unsafe void Free()
 		{
-			NativeMainMenuGroup* foo1 = ptr;
-			if (foo1 != null)
+			if (ptr != null)
 			{
-				SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
 				ptr = null;
 			}
 		}
@@ -38,9 +37,8 @@ namespace fooManagedWrapper
 
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
 			if (disposing) {
-				NativeMainMenuGroup* foo1 = ptr;
-				if (foo1 != null) {
-					SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				if (ptr != null) {
+					SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
 					ptr = null;
 				}
 			} else {

@@ -7,10 +7,9 @@ namespace fooManagedWrapper
 	{
 		private unsafe void Free()
 		{
-			NativeMainMenuGroup* foo1 = current;
-			if (foo1 != null)
+			if (current != null)
 			{
-				SafeUnsafeNativeMethods.delete_obj(foo1, 1u);
+				SafeUnsafeNativeMethods.delete_obj(current, 1u);
 				current = null;
 			}
 		}
@@ -40,12 +39,10 @@ namespace fooManagedWrapper
 		{
 			get
 			{
-				NativeMainMenuGroup* foo1 = current;
-				if (foo1 == null)
+				if (current == null)
 					throw new InvalidOperationException("First call MoveNext before accessing the current element.");
 
-				CMainMenuGroup command = new CMainMenuGroup(foo1);
-				return command;
+				return new CMainMenuGroup(current);
 			}
 		}
 

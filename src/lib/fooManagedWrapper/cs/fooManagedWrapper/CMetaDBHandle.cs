@@ -18,9 +18,7 @@ namespace fooManagedWrapper
 
 		private unsafe void Free()
 		{
-			bool exitNow = SafeUnsafeNativeMethods.isInitialised();
-
-			if(!exitNow)
+			if(!SafeUnsafeNativeMethods.isInitialised())
 				return;
 			
 			NativeMetaDbHandle* ptr = handle;
@@ -34,9 +32,7 @@ namespace fooManagedWrapper
 
 		private unsafe void Free2()
 		{
-			bool exitNow = SafeUnsafeNativeMethods.isInitialised();
-
-			if(!exitNow)
+			if(!SafeUnsafeNativeMethods.isInitialised())
 				return;
 			
 			NativeMetaDbHandle* ptr = handle;
@@ -52,13 +48,11 @@ namespace fooManagedWrapper
 			if(handle == null)
 				throw new NullReferenceException("GetPath() called on a MetaDBHandle containing NULL handle");
 
-			sbyte* t = SafeUnsafeNativeMethods.get_path((metadb_handle*)SafeUnsafeNativeMethods.get_ptr(handle));
-			sbyte* tc = t;
-			while(*t != 0) ++t;
+			sbyte* path = SafeUnsafeNativeMethods.get_path((metadb_handle*)SafeUnsafeNativeMethods.get_ptr(handle));
+			sbyte* end = path;
+			while(*end != 0) ++end;
 
-			uint length = (uint) (t - tc);
-
-			return new String(tc, 0, (int)length, new System.Text.UTF8Encoding(true,true));
+			return new String(path, 0, (int)(end - path), new UTF8Encoding(true,true));
 		}
 
 		[DllImport("foo_managedWrapper", CallingConvention=CallingConvention.Cdecl)]

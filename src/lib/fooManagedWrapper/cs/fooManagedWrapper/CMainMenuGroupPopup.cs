@@ -27,10 +27,9 @@ namespace fooManagedWrapper
 				wrapper = null;
 			}
 
-			NativeMainMenuGroupPopup* ptr = castPtr;
-			if (ptr != null)
+			if (castPtr != null)
 			{
-				SafeUnsafeNativeMethods.delete_obj(ptr, 1u);
+				SafeUnsafeNativeMethods.delete_obj(castPtr, 1u);
 				castPtr = null;
 			}
 		}

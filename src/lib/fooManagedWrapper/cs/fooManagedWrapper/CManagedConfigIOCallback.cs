@@ -45,11 +45,11 @@ namespace fooManagedWrapper
 				_OnWrite = (OnWriteDelegate)System.Delegate.Remove(_OnWrite, value);
 			}
 		}
-		protected static void raise_OnWrite([MarshalAs(UnmanagedType.U1)] bool value0)
+		protected static void raise_OnWrite([MarshalAs(UnmanagedType.U1)] bool reset)
 		{
 			OnWriteDelegate d = _OnWrite;
 			if (d != null)
-				d(value0);
+				d(reset);
 		}
 
 		public static void FireReadEvent()

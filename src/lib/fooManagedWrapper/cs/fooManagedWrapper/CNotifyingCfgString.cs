@@ -21,8 +21,8 @@ namespace fooManagedWrapper
 
 		unsafe public String GetVal()
 		{
-			sbyte* fooStr = Asyncfunc_cfg_string_get_val((cfg_string*)wrapper);
-			return Marshal.PtrToStringUTF8((IntPtr)fooStr);
+			sbyte* value = Asyncfunc_cfg_string_get_val((cfg_string*)wrapper);
+			return Marshal.PtrToStringUTF8((IntPtr)value);
 		}
 
 		public delegate void BeforeWritingDelegate(CNotifyingCfgString sender);
@@ -40,11 +40,11 @@ namespace fooManagedWrapper
 			}
 		}
 
-		protected void raise_BeforeWriting(CNotifyingCfgString value0)
+		protected void raise_BeforeWriting(CNotifyingCfgString sender)
 		{
 			BeforeWritingDelegate d = _BeforeWriting;
 			if (d != null)
-				d(value0);
+				d(sender);
 		}
 
 		public void FireBeforeWritingEvent()
